@@ -52,7 +52,7 @@ public static class GameScene {
         thePlayer.AddComponent<GamePlayerPositionDisplay>().itsDisplayStyle = new GUIStyle();
         Kicker(thePlayer);
         Head(thePlayer, 0.35f);
-        GameObject theCamera = Child(thePlayer, "Main Camera", new Vector3(0, 1.2f, -3));
+        GameObject theCamera = Child(thePlayer, "Main Camera", new Vector3(0, 1, -1.5f));
         theCamera.tag = "MainCamera";
         theCamera.AddComponent<Camera>();
         theCamera.AddComponent<CameraKnocker>();

@@ -15,6 +15,7 @@ public abstract class GameTest {
         Restart();
     }
 
+    // A start of the program with what was saved.
     protected void Restart() {
         StandIn.Reset();
         GameScene.Build();
@@ -29,7 +30,47 @@ public abstract class GameTest {
         return GUI.shown.Any(theShown => theShown.text.StartsWith(theText));
     }
 
+    protected static string Screen() {
+        return string.Join(" | ", GUI.shown.Select(theShown => theShown.text));
+    }
+
+    // Runs until the text shows, for at most that many seconds.
+    protected void WaitFor(string theText, float theSeconds = 30) {
+        for (float theEnd = Time.time + theSeconds; !Shows(theText) && Time.time < theEnd; )
+            Do("wait 0.02");
+        Assert.True(Shows(theText), theText + " is not on screen: " + Screen());
+    }
+
+    // Walks forward until the angel's menu opens.
+    protected void OpenMenu() {
+        Do("wait 0.3");
+        for (float theEnd = Time.time + 20; Shows("自動運転中です。") && Time.time < theEnd; )
+            Do("wait 0.1");
+        Do("wait 0.3", "axis GoForward 1");
+        WaitFor("ちょっと遊んで行くかい？");
+        Do("axis GoForward 0");
+    }
+
+    // Lands the player on the body's head from just above it.
+    protected void Kick(GameObject theBody) {
+        Player.position = theBody.transform.position + Vector3.up;
+        Do("wait 0.7");
+    }
+
     protected static Transform Player {
         get { return GameObject.Find("Player").transform; }
+    }
+
+    protected static GameObject[] Enemies {
+        get { return GameObject.FindGameObjectsWithTag("Enemy"); }
+    }
+
+    protected static GameWorldController World {
+        get { return GameObject.Find("MasterCube").GetComponent<GameWorldController>(); }
+    }
+
+    protected static void Save(string theKey, int theValue) {
+        PlayerPrefs.SetInt(theKey, theValue);
+        PlayerPrefs.Save();
     }
 }

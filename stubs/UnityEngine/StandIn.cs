@@ -171,6 +171,8 @@ namespace UnityEngine
             GUI.theClick = null;
             Application.hasQuit = false;
             Cursor.visible = true;
+            Screen.width = 1024;
+            Screen.height = 768;
             Random.theGenerator = new System.Random(0);
             PlayerPrefs.Reload();
         }
