@@ -57,6 +57,18 @@ public abstract class GameTest {
         Do("wait 0.7");
     }
 
+    // Kicks every imp of the level that the key starts; the game ends won and auto drive begins.
+    protected void WinLevel(string theKey) {
+        OpenMenu();
+        Do("key " + theKey, "wait 3");
+        foreach (GameObject theImp in Enemies) {
+            Kick(theImp);
+            Assert.True(theImp.transform.position.y < 0);
+        }
+        WaitFor("勝利！");
+        WaitFor("自動運転中です。");
+    }
+
     protected static Transform Player {
         get { return GameObject.Find("Player").transform; }
     }

@@ -13,14 +13,7 @@ public class LevelTest : GameTest {
     [Fact]
     public void KickingEveryImpWinsTheLevelWithTheProtectorPenalty() {
         Protect(1);
-        OpenMenu();
-        Do("key 1", "wait 3");
-        foreach (GameObject theImp in Enemies) {
-            Kick(theImp);
-            Assert.True(theImp.transform.position.y < 0);
-        }
-        WaitFor("勝利！");
-        WaitFor("自動運転中です。");
+        WinLevel("1");
         Assert.InRange(PlayerPrefs.GetFloat("HighScoreL1"), 1005, 1030);
         Assert.Equal(1, PlayerPrefs.GetInt("ClearLevel"));
     }
