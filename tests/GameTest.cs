@@ -11,7 +11,8 @@ public abstract class GameTest {
     protected readonly GameConsole itsConsole = new GameConsole(TextWriter.Null);
 
     protected GameTest() {
-        PlayerPrefs.path = Path.GetTempFileName();
+        PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-test-PlayerPrefs.txt");
+        File.Delete(PlayerPrefs.path);
         Restart();
     }
 

@@ -46,7 +46,7 @@ namespace UnityEngine
 
         public override bool Equals(object theOther)
         {
-            return theOther is Object theObject ? this == theObject : theOther == null && !IsAlive(this);
+            return this == theOther as Object;
         }
 
         public override int GetHashCode()
@@ -57,10 +57,9 @@ namespace UnityEngine
         // The object goes at the end of this frame (StandIn.Step).
         public static void Destroy(Object theObject)
         {
-            GameObject theGameObject = theObject is Component theComponent ? theComponent.gameObject : theObject as GameObject;
-            if (IsAlive(theGameObject))
+            if (IsAlive(theObject))
             {
-                StandIn.theDestroyed.Add(theGameObject);
+                StandIn.theDestroyed.Add((GameObject)theObject);
             }
         }
 

@@ -98,11 +98,6 @@ namespace UnityEngine
         {
             return a * d;
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
-        }
     }
 
     public struct Quaternion
