@@ -62,7 +62,7 @@ namespace UnityEngine
             List<MonoBehaviour> theBehaviours = Live<MonoBehaviour>();
             foreach (MonoBehaviour theBehaviour in theBehaviours)
             {
-                if (!theBehaviour.isStarted && !theBehaviour.gameObject.isDestroyed)
+                if (!theBehaviour.isStarted)
                 {
                     theBehaviour.isStarted = true;
                     Send(theBehaviour, "Start");
