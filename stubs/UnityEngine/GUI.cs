@@ -19,7 +19,6 @@ namespace UnityEngine
 
         // Stand-in only: the texts of the last OnGUI pass, in the order drawn.
         public static readonly List<Shown> shown = new List<Shown>();
-        internal static readonly List<Shown> theDrawing = new List<Shown>();
         internal static string theClick;
         static readonly Stack<Vector2> theGroups = new Stack<Vector2>();
 
@@ -45,7 +44,7 @@ namespace UnityEngine
             Rect theRect = new Rect(theTopLeft.x, theTopLeft.y, theBottomRight.x - theTopLeft.x, theBottomRight.y - theTopLeft.y);
             if (!string.IsNullOrEmpty(text))
             {
-                theDrawing.Add(new Shown { text = text, rect = theRect, style = style, isButton = isButton });
+                shown.Add(new Shown { text = text, rect = theRect, style = style, isButton = isButton });
             }
             return theRect;
         }

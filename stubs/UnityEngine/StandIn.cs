@@ -81,14 +81,12 @@ namespace UnityEngine
             }
             theCoroutines.RemoveAll(theCoroutine => theCoroutine.isDone || theCoroutine.itsOwner.gameObject.isDestroyed);
             TouchTriggers();
-            GUI.theDrawing.Clear();
+            GUI.shown.Clear();
             foreach (MonoBehaviour theBehaviour in Live<MonoBehaviour>())
             {
                 GUI.BeginBehaviour();
                 Send(theBehaviour, "OnGUI");
             }
-            GUI.shown.Clear();
-            GUI.shown.AddRange(GUI.theDrawing);
             GUI.theClick = null;
             while (theDestroyed.Count > 0)
             {
