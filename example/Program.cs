@@ -10,3 +10,6 @@ GameScene.Build();
 GameConsole theConsole = new GameConsole(Console.Out);
 for (string theLine = Console.ReadLine(); theLine != null && !Application.hasQuit; theLine = Console.ReadLine())
     theConsole.Execute(theLine);
+// The end of input closes the window, which quits the game.
+if (!Application.hasQuit)
+    Application.Quit();

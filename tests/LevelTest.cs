@@ -88,5 +88,10 @@ public class LevelTest : GameTest {
         World.GameBreak();
         WaitFor("失敗");
         Assert.Equal(1, PlayerPrefs.GetInt("FailedGameL1"));
+        WaitFor("自動運転中です。");
+        OpenMenu();
+        Do("click ◆ 帰ります", "wait 0.1", "click ◆ はい", "wait 3");
+        Restart();
+        Assert.Equal(1, PlayerPrefs.GetInt("FailedGameL1"));
     }
 }

@@ -44,9 +44,11 @@ namespace UnityEngine
         // Stand-in only: the host ends when the game has quit.
         public static bool hasQuit;
 
+        // The host ends, and what PlayerPrefs holds is written, as the engine does when it quits.
         public static void Quit()
         {
             hasQuit = true;
+            PlayerPrefs.Save();
         }
     }
 
@@ -59,7 +61,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         // Stand-in only: the file that keeps them.
-        public static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity-stand-in", "PlayerPrefs.txt");
+        public static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity-stand-in", "PlayerPrefs.txt");
         static Dictionary<string, object> theValues;
 
         static Dictionary<string, object> Values
