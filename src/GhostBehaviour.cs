@@ -21,6 +21,8 @@ public class GhostBehaviour : MonoBehaviour
 
 	private bool isTargetInSight;
 
+	private bool isHomeTaken;
+
 	private float itsGoawayTime;
 
 	public virtual void Awake()
@@ -41,6 +43,7 @@ public class GhostBehaviour : MonoBehaviour
 			yield return new WaitForSeconds(0.1f);
 		}
 		itsHomePosition = itsTransform.position;
+		isHomeTaken = true;
 		itsEnemyMotor.SetMoveTarget(itsHomePosition);
 		itsEnemyMotor.CommandStart();
 		isCharacterActive = true;
@@ -59,6 +62,12 @@ public class GhostBehaviour : MonoBehaviour
 				isCharacterActive = false;
 				isTargetInSight = false;
 				itsGoawayTime = -1f;
+			}
+			// Once the motor is active again, it walks home and takes up the chase.
+			else if (isHomeTaken && itsEnemyMotor.IsActive())
+			{
+				itsEnemyMotor.CommandStart();
+				isCharacterActive = true;
 			}
 		}
 		else if (0f < itsGoawayTime)
