@@ -23,6 +23,7 @@ public class GamePlayerController : MonoBehaviour {
     int itsProtectorLevel;
     bool isKnockDown;
     bool isAutoDrive;
+    bool isAutoDriveStopping;
     bool isStartMessage;
     Matrix4x4 itsGuiMatrix;
 
@@ -77,9 +78,12 @@ public class GamePlayerController : MonoBehaviour {
                         // converts it to degrees.
                         itsTransform.Rotate(Vector3.up * Mathf.Asin(itsRelativePoint2.normalized.x) * 57.29578f);
                         itsSpeedR = 0;
-                        // This branch can run on every frame of the 0.2 s wait, so several
-                        // StopAutoDrive coroutines may start.
-                        StartCoroutine(StopAutoDrive());
+                        // This branch can run on every frame of the 0.2 s wait; only the first
+                        // starts StopAutoDrive.
+                        if (!isAutoDriveStopping) {
+                            isAutoDriveStopping = true;
+                            StartCoroutine(StopAutoDrive());
+                        }
                     }
                 }
             }
@@ -246,6 +250,7 @@ public class GamePlayerController : MonoBehaviour {
     IEnumerator StopAutoDrive() {
         yield return new WaitForSeconds(0.2f);
         isAutoDrive = false;
+        isAutoDriveStopping = false;
         Input.ResetInputAxes();
     }
 
