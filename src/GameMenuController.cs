@@ -34,7 +34,7 @@ public class GameMenuController : MonoBehaviour {
     /// </summary>
     public virtual IEnumerator Start() {
         itsAudio = GetComponent<AudioSource>();
-        itsAngelMotor = GetComponent(typeof(AngelMotor)) as AngelMotor;
+        itsAngelMotor = GetComponent<AngelMotor>();
         itsAngelLight = GameObject.Find("AngelLight");
         itsClearLevel = 0;
         isMenuAvail = false;
@@ -45,11 +45,11 @@ public class GameMenuController : MonoBehaviour {
         }
         // 101 comes from StartRunning: the angel is removed at once, with no departure effect.
         if (itsMenuStatus == 101) {
-            ((GameWorldController) GameObject.Find("MasterCube").GetComponent(typeof(GameWorldController))).ActionCommand(-1);
-            Destroy(this.gameObject);
+            GameObject.Find("MasterCube").GetComponent<GameWorldController>().ActionCommand(-1);
+            Destroy(gameObject);
         }
         else {
-            ((GameWorldController) GameObject.Find("MasterCube").GetComponent(typeof(GameWorldController))).ActionCommand(itsMenuStatus - 90);
+            GameObject.Find("MasterCube").GetComponent<GameWorldController>().ActionCommand(itsMenuStatus - 90);
             // The short wait lets the angel start leaving before the effect spawns 0.2 above it.
             itsAngelMotor.GoAway();
             yield return new WaitForSeconds(0.05f);

@@ -30,8 +30,8 @@ public class GamePlayerController : MonoBehaviour {
 
     public virtual void Awake() {
         itsTransform = transform;
-        itsCharacterController = GetComponent(typeof(CharacterController)) as CharacterController;
-        itsPlayersEquipments = GetComponent(typeof(PlayersEquipments)) as PlayersEquipments;
+        itsCharacterController = GetComponent<CharacterController>();
+        itsPlayersEquipments = GetComponent<PlayersEquipments>();
         itsSpeedF = 0;
         itsSpeedV = 0;
         itsSpeedR = 0;
@@ -205,7 +205,7 @@ public class GamePlayerController : MonoBehaviour {
             _fx = Instantiate(itsStarsEffect1, itsTransform.position, itsTransform.rotation);
             _fx.transform.parent = itsTransform;
             _fx.transform.localPosition = new Vector3(0, 0.25f, 0.3f);
-            StartCoroutine(((CameraKnocker) Camera.main.GetComponent(typeof(CameraKnocker))).Knock());
+            StartCoroutine(Camera.main.GetComponent<CameraKnocker>().Knock());
             if (0 < itsProtectorLevel)
                 itsProtectorLevel--;
             else {

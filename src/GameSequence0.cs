@@ -23,9 +23,9 @@ public class GameSequence0 : MonoBehaviour
         int i = default(int);
         // The caster is static, so it is looked up on "MasterCube" only once and then shared by
         // every instance.
-        if (!(bool)itsEnemiesCaster)
+        if (!itsEnemiesCaster)
         {
-            itsEnemiesCaster = (EnemiesCaster)GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
+            itsEnemiesCaster = GameObject.Find("MasterCube").GetComponent<EnemiesCaster>();
         }
         itsEnemies = new GameObject[itsEnemiesIndex.Length];
         for (i = 0; i < itsEnemiesIndex.Length; i++)

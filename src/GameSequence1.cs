@@ -23,9 +23,9 @@ public class GameSequence1 : MonoBehaviour
         int i = default(int);
         // Static cache shared across instances; it is looked up on "MasterCube" only while unset
         // or destroyed.
-        if (!(bool)itsEnemiesCaster)
+        if (!itsEnemiesCaster)
         {
-            itsEnemiesCaster = (EnemiesCaster)GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
+            itsEnemiesCaster = GameObject.Find("MasterCube").GetComponent<EnemiesCaster>();
         }
         itsEnemies = new GameObject[itsEnemiesIndex.Length];
         for (i = 0; i < itsEnemiesIndex.Length; i++)

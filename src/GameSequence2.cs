@@ -22,9 +22,9 @@ public class GameSequence2 : MonoBehaviour
     {
         int i = default(int);
         // Static cache shared by every sequence instance of this type.
-        if (!(bool)itsEnemiesCaster)
+        if (!itsEnemiesCaster)
         {
-            itsEnemiesCaster = (EnemiesCaster)GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
+            itsEnemiesCaster = GameObject.Find("MasterCube").GetComponent<EnemiesCaster>();
         }
         itsEnemies = new GameObject[itsEnemiesIndex.Length];
         for (i = 0; i < itsEnemiesIndex.Length; i++)

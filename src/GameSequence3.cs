@@ -25,9 +25,9 @@ public class GameSequence3 : MonoBehaviour
     {
         // The caster is static, so the first sequence to start finds it and later sequences reuse
         // it; Find returns null if no "MasterCube" exists, and the GetComponent call then throws.
-        if (!(bool)itsEnemiesCaster)
+        if (!itsEnemiesCaster)
         {
-            itsEnemiesCaster = (EnemiesCaster)GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
+            itsEnemiesCaster = GameObject.Find("MasterCube").GetComponent<EnemiesCaster>();
         }
         itsEnemies = new GameObject[itsEnemiesIndex.Length];
         for (int i = 0; i < itsEnemiesIndex.Length; i++)
@@ -118,7 +118,7 @@ public class GameSequence3 : MonoBehaviour
         {
             yield return new WaitForSeconds(0.1f);
         }
-        UnityEngine.Object.Destroy(gameObject);
+        Destroy(gameObject);
     }
 
     private int CountEnemies()

@@ -21,9 +21,9 @@ public class GameSequence4 : MonoBehaviour
 
     public virtual IEnumerator Start()
     {
-        if (!(bool)itsEnemiesCaster)
+        if (!itsEnemiesCaster)
         {
-            itsEnemiesCaster = (EnemiesCaster)GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
+            itsEnemiesCaster = GameObject.Find("MasterCube").GetComponent<EnemiesCaster>();
         }
         itsEnemies = new GameObject[itsEnemiesIndex.Length];
         for (int i = 0; i < itsEnemiesIndex.Length; i++)
@@ -85,7 +85,7 @@ public class GameSequence4 : MonoBehaviour
         {
             yield return new WaitForSeconds(0.1f);
         }
-        UnityEngine.Object.Destroy(gameObject);
+        Destroy(gameObject);
     }
 
     private int CountEnemies()

@@ -24,9 +24,9 @@ public class GameSequence5 : MonoBehaviour
 
     public virtual IEnumerator Start()
     {
-        if (!(bool)itsEnemiesCaster)
+        if (!itsEnemiesCaster)
         {
-            itsEnemiesCaster = (EnemiesCaster)GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
+            itsEnemiesCaster = GameObject.Find("MasterCube").GetComponent<EnemiesCaster>();
         }
         itsEnemies = new GameObject[itsEnemiesIndex.Length];
         for (int i = 0; i < itsEnemiesIndex.Length; i++)
@@ -35,7 +35,7 @@ public class GameSequence5 : MonoBehaviour
         }
         // The player reference is static and looked up once by tag; if no object is tagged
         // "Player", the distance loop below throws.
-        if (!(bool)itsPlayer)
+        if (!itsPlayer)
         {
             itsPlayer = GameObject.FindWithTag("Player");
         }
@@ -81,7 +81,7 @@ public class GameSequence5 : MonoBehaviour
         {
             yield return new WaitForSeconds(0.1f);
         }
-        UnityEngine.Object.Destroy(gameObject);
+        Destroy(gameObject);
     }
 
     private int CountEnemies()

@@ -59,7 +59,7 @@ public class GameWorldController : MonoBehaviour
 			PlayerPrefs.Save();
 		}
 		itsGamePlayerTransform = GameObject.FindWithTag("Player").transform;
-		itsGamePlayerController = (GamePlayerController)itsGamePlayerTransform.GetComponent(typeof(GamePlayerController));
+		itsGamePlayerController = itsGamePlayerTransform.GetComponent<GamePlayerController>();
 		itsActionIndex = 0;
 		itsEndStatus = 0;
 		isMntMode = false;
@@ -99,7 +99,7 @@ public class GameWorldController : MonoBehaviour
 	{
 		// Keys are only latched while a menu or game sequence exists; MainMenu clears them before
 		// spawning the menu.
-		if ((bool)itsControllInstance)
+		if (itsControllInstance)
 		{
 			if (Input.GetKeyDown("home"))
 			{
@@ -134,7 +134,7 @@ public class GameWorldController : MonoBehaviour
 			if (GUI.Button(new Rect(0f, 50f, 780f, 40f), "◆ はい。", itsMenuStyle))
 			{
 				PlayerPrefs.SetInt("ClearLevel", 0);
-				((GameScoreManager)GetComponent(typeof(GameScoreManager))).ResetScores();
+				GetComponent<GameScoreManager>().ResetScores();
 				isMntMode = false;
 			}
 			if (GUI.Button(new Rect(0f, 100f, 780f, 40f), "◆ いいえ。", itsMenuStyle))
@@ -174,7 +174,7 @@ public class GameWorldController : MonoBehaviour
 		// Reset so that closing the menu without a command starts level 0.
 		itsActionIndex = 0;
 		itsControllInstance = Instantiate(itsMenuController, Vector3.up * 2.5f, Quaternion.identity);
-		while ((bool)itsControllInstance)
+		while (itsControllInstance)
 		{
 			thePlayerDistance = itsGamePlayerTransform.position.magnitude;
 			if (itsHomeRequest)
@@ -216,8 +216,8 @@ public class GameWorldController : MonoBehaviour
 		itsBreakRequest = false;
 		itsControllInstance = Instantiate(itsGameSequence[itsActionIndex]);
 		itsTimerInstance = Instantiate(itsGameTimer);
-		((GameTimerAction)itsTimerInstance.GetComponent(typeof(GameTimerAction))).SetGameLevel(itsActionIndex, thePenaltyLevel);
-		while ((bool)itsControllInstance)
+		itsTimerInstance.GetComponent<GameTimerAction>().SetGameLevel(itsActionIndex, thePenaltyLevel);
+		while (itsControllInstance)
 		{
 			yield return new WaitForSeconds(0.1f);
 			if (itsGamePlayerTransform.position.y < 0f)
@@ -234,7 +234,7 @@ public class GameWorldController : MonoBehaviour
 		if (itsEndStatus < 0)
 		{
 			itsEndStatus = 1;
-			((GameTimerAction)itsTimerInstance.GetComponent(typeof(GameTimerAction))).GameClear();
+			itsTimerInstance.GetComponent<GameTimerAction>().GameClear();
 			GetComponent<AudioSource>().PlayDelayed(0.2f);
 		}
 		yield return new WaitForSeconds(0.5f);
@@ -254,7 +254,7 @@ public class GameWorldController : MonoBehaviour
 		{
 			foreach (GameObject theCleanObject in theCleanObjects)
 			{
-				if ((bool)theCleanObject)
+				if (theCleanObject)
 				{
 					Destroy(theCleanObject);
 				}
@@ -263,7 +263,7 @@ public class GameWorldController : MonoBehaviour
 		yield return new WaitForSeconds(0.1f);
 		// Destroy takes effect at frame end, so the rename stops Find from returning the same
 		// object again and looping forever.
-		for (GameObject theKnockDown = GameObject.Find("KnockDown"); (bool)theKnockDown; theKnockDown = GameObject.Find("KnockDown"))
+		for (GameObject theKnockDown = GameObject.Find("KnockDown"); theKnockDown; theKnockDown = GameObject.Find("KnockDown"))
 		{
 			theKnockDown.name = "KnockDownDestroyed";
 			Destroy(theKnockDown);
@@ -327,9 +327,9 @@ public class GameWorldController : MonoBehaviour
 		itsBreakRequest = false;
 		itsControllInstance = Instantiate(itsGameSequenceR);
 		itsTimerInstance = Instantiate(itsGameTimer);
-		((GameTimerAction)itsTimerInstance.GetComponent(typeof(GameTimerAction))).SetGameLevel(itsActionIndex, 0);
+		itsTimerInstance.GetComponent<GameTimerAction>().SetGameLevel(itsActionIndex, 0);
 		// Unlike levels, falling below y 0 does not end this run, and no level unlock follows.
-		while ((bool)itsControllInstance)
+		while (itsControllInstance)
 		{
 			yield return new WaitForSeconds(0.1f);
 			if (itsBreakRequest)
@@ -340,7 +340,7 @@ public class GameWorldController : MonoBehaviour
 		}
 		if (itsEndStatus < 0)
 		{
-			((GameTimerAction)itsTimerInstance.GetComponent(typeof(GameTimerAction))).GameClear();
+			itsTimerInstance.GetComponent<GameTimerAction>().GameClear();
 			itsEndStatus = 1;
 			GetComponent<AudioSource>().PlayDelayed(0.2f);
 		}

@@ -27,9 +27,9 @@ public class GhostBehaviour : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		itsTransform = this.transform;
-		itsEnemyMotor = (EnemyMotor)GetComponent(typeof(EnemyMotor));
-		itsTargetViewer = (TargetViewer)GetComponent(typeof(TargetViewer));
+		itsTransform = transform;
+		itsEnemyMotor = GetComponent<EnemyMotor>();
+		itsTargetViewer = GetComponent<TargetViewer>();
 		isCharacterActive = false;
 		isTargetInSight = false;
 		itsGoawayTime = -1f;

@@ -1,5 +1,4 @@
 // A stand-in for the Unity engine: components, behaviours and coroutines.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -17,11 +16,6 @@ namespace UnityEngine
         {
             get { return gameObject.name; }
             set { gameObject.name = value; }
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
         }
 
         public T GetComponent<T>() where T : Component
