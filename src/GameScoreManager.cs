@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -93,7 +92,7 @@ public class GameScoreManager : MonoBehaviour
             for (i = 1; i <= lastClearLevel; i++)
             {
                 // Title and time share one rect; the two styles are expected to align them apart.
-                GUI.Label(new Rect(0, i * 30, 170, 30), RuntimeServices.op_Addition("Level-", i), itsTitleStyle);
+                GUI.Label(new Rect(0, i * 30, 170, 30), "Level-" + i, itsTitleStyle);
                 // 10000 or more means never cleared, shown as "---".
                 if (itsScore[i] < 10000)
                 {
@@ -111,7 +110,7 @@ public class GameScoreManager : MonoBehaviour
             {
                 GUI.BeginGroup(new Rect(50, 35, 170, 60), string.Empty);
                 GUI.Label(new Rect(0, 0, 170, 30), "直前のゲーム", itsHeaderStyle2);
-                GUI.Label(new Rect(0, 30, 170, 30), RuntimeServices.op_Addition("Level-", itsLastLevel), itsTitleStyle2);
+                GUI.Label(new Rect(0, 30, 170, 30), "Level-" + itsLastLevel, itsTitleStyle2);
                 // A score of -1 or 0 means the last game failed.
                 if (0 < itsLastScore)
                 {

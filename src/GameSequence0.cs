@@ -20,7 +20,6 @@ public class GameSequence0 : MonoBehaviour
 
     public IEnumerator Start()
     {
-        int i = default(int);
         // The caster is static, so it is looked up on "MasterCube" only once and then shared by
         // every instance.
         if (!itsEnemiesCaster)
@@ -28,7 +27,7 @@ public class GameSequence0 : MonoBehaviour
             itsEnemiesCaster = GameObject.Find("MasterCube").GetComponent<EnemiesCaster>();
         }
         itsEnemies = new GameObject[itsEnemiesIndex.Length];
-        for (i = 0; i < itsEnemiesIndex.Length; i++)
+        for (int i = 0; i < itsEnemiesIndex.Length; i++)
         {
             itsEnemies[i] = itsEnemiesCaster.GetEnemy(itsEnemiesIndex[i]);
         }
@@ -50,17 +49,17 @@ public class GameSequence0 : MonoBehaviour
     /// </summary>
     private int CountEnemies()
     {
-        int num = 0;
+        int count = 0;
         if (itsGameEnemies != null)
         {
             foreach (GameObject enemy in itsGameEnemies)
             {
                 if (0 < enemy.transform.position.y)
                 {
-                    num++;
+                    count++;
                 }
             }
         }
-        return num;
+        return count;
     }
 }

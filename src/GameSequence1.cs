@@ -20,7 +20,6 @@ public class GameSequence1 : MonoBehaviour
 
     public IEnumerator Start()
     {
-        int i = default(int);
         // Static cache shared across instances; it is looked up on "MasterCube" only while unset
         // or destroyed.
         if (!itsEnemiesCaster)
@@ -28,7 +27,7 @@ public class GameSequence1 : MonoBehaviour
             itsEnemiesCaster = GameObject.Find("MasterCube").GetComponent<EnemiesCaster>();
         }
         itsEnemies = new GameObject[itsEnemiesIndex.Length];
-        for (i = 0; i < itsEnemiesIndex.Length; i++)
+        for (int i = 0; i < itsEnemiesIndex.Length; i++)
         {
             itsEnemies[i] = itsEnemiesCaster.GetEnemy(itsEnemiesIndex[i]);
         }
@@ -56,17 +55,17 @@ public class GameSequence1 : MonoBehaviour
     /// </summary>
     private int CountEnemies()
     {
-        int num = 0;
+        int count = 0;
         if (itsGameEnemies != null)
         {
             foreach (GameObject enemy in itsGameEnemies)
             {
                 if (0 < enemy.transform.position.y)
                 {
-                    num++;
+                    count++;
                 }
             }
         }
-        return num;
+        return count;
     }
 }

@@ -20,14 +20,13 @@ public class GameSequence2 : MonoBehaviour
 
     public IEnumerator Start()
     {
-        int i = default(int);
         // Static cache shared by every sequence instance of this type.
         if (!itsEnemiesCaster)
         {
             itsEnemiesCaster = GameObject.Find("MasterCube").GetComponent<EnemiesCaster>();
         }
         itsEnemies = new GameObject[itsEnemiesIndex.Length];
-        for (i = 0; i < itsEnemiesIndex.Length; i++)
+        for (int i = 0; i < itsEnemiesIndex.Length; i++)
         {
             itsEnemies[i] = itsEnemiesCaster.GetEnemy(itsEnemiesIndex[i]);
         }
@@ -71,17 +70,17 @@ public class GameSequence2 : MonoBehaviour
     /// </summary>
     private int CountEnemies()
     {
-        int num = 0;
+        int count = 0;
         if (itsGameEnemies != null)
         {
             foreach (GameObject enemy in itsGameEnemies)
             {
                 if (0 < enemy.transform.position.y)
                 {
-                    num++;
+                    count++;
                 }
             }
         }
-        return num;
+        return count;
     }
 }

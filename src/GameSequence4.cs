@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -90,26 +89,19 @@ public class GameSequence4 : MonoBehaviour
 
     private int CountEnemies()
     {
-        GameObject itsEnemy = null;
-        int acc = default(int);
-        acc = 0;
+        int count = 0;
         // Null only before the tag search runs; the count is then zero.
         if (itsGameEnemies != null)
         {
-            System.Collections.IEnumerator enumerator2 = itsGameEnemies.GetEnumerator();
-            while (enumerator2.MoveNext())
+            foreach (GameObject enemy in itsGameEnemies)
             {
-                object item2 = enumerator2.Current;
-                if (!(item2 is GameObject)) item2 = RuntimeServices.Coerce(item2, typeof(GameObject));
-                itsEnemy = (GameObject)item2;
-
-                if ((0 < itsEnemy.transform.position.y))
+                if (0 < enemy.transform.position.y)
                 {
-                    acc++;
+                    count++;
                 }
             }
         }
-        return acc;
+        return count;
     }
 
     public virtual void Main()
