@@ -133,8 +133,7 @@ public class GameMenuController : MonoBehaviour {
         if (isMenuAvail) {
             // The matrix lays out a virtual 800x600 screen; every rect below is in those units.
             GUI.matrix = itsGuiMatrix;
-            int _switch1 = itsMenuStatus;
-            if (_switch1 == 0) {
+            if (itsMenuStatus == 0) {
                 GUI.BeginGroup(new Rect(10, 350, 780, 240));
                 GUI.Label(new Rect(0, 0, 780, 40), "ちょっと遊んで行くかい？", itsMenuStyle);
                 if (GUI.Button(new Rect(0, 50, 780, 40), "◆ はい。\u3000\u3000\u3000\u3000\u3000\u3000\u3000\u3000\u3000\u3000\u3000\u3000\u3000\u3000（ゲーム開始）", itsMenuStyle)) {
@@ -159,7 +158,7 @@ public class GameMenuController : MonoBehaviour {
                 }
                 GUI.EndGroup();
             }
-            else if (_switch1 == 10) {
+            else if (itsMenuStatus == 10) {
                 GUI.BeginGroup(new Rect(10, 350, 780, 240));
                 GUI.Label(new Rect(0, 0, 780, 40), "レベルを選んでね。", itsMenuStyle);
                 if (GUI.Button(new Rect(0, 50, 780, 40), "◆ Level-1 練習", itsMenuStyle)) {
@@ -190,7 +189,7 @@ public class GameMenuController : MonoBehaviour {
                 }
                 GUI.EndGroup();
             }
-            else if (_switch1 == 20) {
+            else if (itsMenuStatus == 20) {
                 GUI.BeginGroup(new Rect(10, 350, 780, 240));
                 GUI.Label(new Rect(0, 0, 780, 40), "このフィールドに現れる小鬼たちを全て倒すんだ。", itsMenuStyle);
                 GUI.Label(new Rect(0, 50, 780, 40), "小鬼はジャンプして頭を蹴れば倒せるから。", itsMenuStyle);
@@ -202,12 +201,12 @@ public class GameMenuController : MonoBehaviour {
                 }
                 GUI.EndGroup();
             }
-            else if (_switch1 == 30) {
+            else if (itsMenuStatus == 30) {
                 // itsHelpString is filled by HelpSetup before status 30 is set, so the title index
                 // is valid.
                 GUI.Window(0, new Rect(0, 0, 800, 600), theWindowId => HelpWindow(), itsHelpString[itsHelpPage], itsHelpStyle);
             }
-            else if (_switch1 == 40) {
+            else if (itsMenuStatus == 40) {
                 GUI.BeginGroup(new Rect(10, 350, 780, 240));
                 GUI.Label(new Rect(0, 0, 780, 40), "本当に帰るのかい？", itsMenuStyle);
                 if (GUI.Button(new Rect(0, 50, 780, 40), "◆ はい。", itsMenuStyle)) {
@@ -224,7 +223,7 @@ public class GameMenuController : MonoBehaviour {
                 GUI.Label(new Rect(0, 200, 780, 40), string.Empty, itsMenuStyle);
                 GUI.EndGroup();
             }
-            else if (_switch1 == 99) {
+            else if (itsMenuStatus == 99) {
                 GUI.BeginGroup(new Rect(10, 350, 780, 240));
                 GUI.Label(new Rect(0, 0, 780, 40), "また来てね。", itsMenuStyle);
                 GUI.Label(new Rect(0, 50, 780, 40), string.Empty, itsMenuStyle);

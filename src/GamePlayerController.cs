@@ -49,10 +49,9 @@ public class GamePlayerController : MonoBehaviour {
     }
 
     public virtual void Update() {
-        Vector3 itsRelativePoint;
         if (isAutoDrive) {
             // The world origin in the player's local frame; the x sign says which way to turn.
-            itsRelativePoint = itsTransform.InverseTransformPoint(Vector3.zero);
+            Vector3 itsRelativePoint = itsTransform.InverseTransformPoint(Vector3.zero);
             Vector2 itsRelativePoint2 = new Vector2(itsRelativePoint.x, itsRelativePoint.z);
             float itsDistance = itsRelativePoint2.magnitude;
             float itsAngle = Vector2.Angle(itsRelativePoint2, Vector2.up);
@@ -100,10 +99,9 @@ public class GamePlayerController : MonoBehaviour {
                 if (0 < itsTransform.position.y)
                     itsTransform.Translate(Vector3.up * -4 * Time.deltaTime);
                 else {
-                    float itsDownHeight = -0.15f;
-                    Vector3 itsPosition = this.itsTransform.position;
-                    itsPosition.y = itsDownHeight;
-                    this.itsTransform.position = itsPosition;
+                    Vector3 itsPosition = itsTransform.position;
+                    itsPosition.y = -0.15f;
+                    itsTransform.position = itsPosition;
                 }
             }
         }
@@ -143,15 +141,13 @@ public class GamePlayerController : MonoBehaviour {
                 itsSpeedV -= 10 * Time.deltaTime;
                 if (Input.GetButton("Void")) {
                     Vector3 itsKickerPosition = itsKicker.transform.localPosition;
-                    float itsKickerX = 0;
-                    itsKickerPosition.x = itsKickerX;
-                    this.itsKicker.transform.localPosition = itsKickerPosition;
+                    itsKickerPosition.x = 0;
+                    itsKicker.transform.localPosition = itsKickerPosition;
                 }
                 else {
                     Vector3 itsKickerPosition = itsKicker.transform.localPosition;
-                    float itsKickerX = (itsTransform.position.y <= 1) ? 0 : (Input.GetAxis("TurnRight") * 0.35f);
-                    itsKickerPosition.x = itsKickerX;
-                    this.itsKicker.transform.localPosition = itsKickerPosition;
+                    itsKickerPosition.x = (itsTransform.position.y <= 1) ? 0 : (Input.GetAxis("TurnRight") * 0.35f);
+                    itsKicker.transform.localPosition = itsKickerPosition;
                 }
             }
             else if (itsSpeedV < 2.1f)
@@ -200,11 +196,10 @@ public class GamePlayerController : MonoBehaviour {
     /// Hits are ignored outside a game or while already down.
     /// </summary>
     public virtual void HeadSensorHit() {
-        GameObject _fx = null;
         if (isGameBusy && !isKnockDown) {
-            _fx = Instantiate(itsStarsEffect1, itsTransform.position, itsTransform.rotation);
-            _fx.transform.parent = itsTransform;
-            _fx.transform.localPosition = new Vector3(0, 0.25f, 0.3f);
+            GameObject theStars = Instantiate(itsStarsEffect1, itsTransform.position, itsTransform.rotation);
+            theStars.transform.parent = itsTransform;
+            theStars.transform.localPosition = new Vector3(0, 0.25f, 0.3f);
             StartCoroutine(Camera.main.GetComponent<CameraKnocker>().Knock());
             if (0 < itsProtectorLevel)
                 itsProtectorLevel--;

@@ -78,18 +78,16 @@ public class GameScoreManager : MonoBehaviour
 
     public void OnGUI()
     {
-        int lastClearLevel = default(int);
-        int i = default(int);
         // Only levels 1 through ClearLevel are listed, so level 0 never shows and nothing is drawn
         // until ClearLevel is at least 1.
-        lastClearLevel = PlayerPrefs.GetInt("ClearLevel", 0);
+        int lastClearLevel = PlayerPrefs.GetInt("ClearLevel", 0);
         if (0 < lastClearLevel)
         {
             GUI.matrix = itsGuiMatrix;
             // 210 high fits the header plus six 30-pixel rows, which matches levels 1..6.
             GUI.BeginGroup(new Rect(580, 35, 170, 210), string.Empty);
             GUI.Label(new Rect(0, 0, 170, 30), "成績記録", itsHeaderStyle);
-            for (i = 1; i <= lastClearLevel; i++)
+            for (int i = 1; i <= lastClearLevel; i++)
             {
                 // Title and time share one rect; the two styles are expected to align them apart.
                 GUI.Label(new Rect(0, i * 30, 170, 30), "Level-" + i, itsTitleStyle);
@@ -145,32 +143,31 @@ public class GameScoreManager : MonoBehaviour
             if (theScore < itsScore[theLevel])
             {
                 itsScore[theLevel] = theScore;
-                int num = theLevel;
-                if (num == 0)
+                if (theLevel == 0)
                 {
                     PlayerPrefs.SetFloat("HighScoreL0", theScore);
                 }
-                else if (num == 1)
+                else if (theLevel == 1)
                 {
                     PlayerPrefs.SetFloat("HighScoreL1", theScore);
                 }
-                else if (num == 2)
+                else if (theLevel == 2)
                 {
                     PlayerPrefs.SetFloat("HighScoreL2", theScore);
                 }
-                else if (num == 3)
+                else if (theLevel == 3)
                 {
                     PlayerPrefs.SetFloat("HighScoreL3", theScore);
                 }
-                else if (num == 4)
+                else if (theLevel == 4)
                 {
                     PlayerPrefs.SetFloat("HighScoreL4", theScore);
                 }
-                else if (num == 5)
+                else if (theLevel == 5)
                 {
                     PlayerPrefs.SetFloat("HighScoreL5", theScore);
                 }
-                else if (num == 6)
+                else if (theLevel == 6)
                 {
                     PlayerPrefs.SetFloat("HighScoreL6", theScore);
                 }
@@ -187,32 +184,31 @@ public class GameScoreManager : MonoBehaviour
     {
         itsLastScore = -1;
         itsLastLevel = theLevel;
-        int num = theLevel;
-        if (num == 0)
+        if (theLevel == 0)
         {
             PlayerPrefs.SetInt("FailedGameL0", PlayerPrefs.GetInt("FailedGameL0", 0) + 1);
         }
-        else if (num == 1)
+        else if (theLevel == 1)
         {
             PlayerPrefs.SetInt("FailedGameL1", PlayerPrefs.GetInt("FailedGameL1", 0) + 1);
         }
-        else if (num == 2)
+        else if (theLevel == 2)
         {
             PlayerPrefs.SetInt("FailedGameL2", PlayerPrefs.GetInt("FailedGameL2", 0) + 1);
         }
-        else if (num == 3)
+        else if (theLevel == 3)
         {
             PlayerPrefs.SetInt("FailedGameL3", PlayerPrefs.GetInt("FailedGameL3", 0) + 1);
         }
-        else if (num == 4)
+        else if (theLevel == 4)
         {
             PlayerPrefs.SetInt("FailedGameL4", PlayerPrefs.GetInt("FailedGameL4", 0) + 1);
         }
-        else if (num == 5)
+        else if (theLevel == 5)
         {
             PlayerPrefs.SetInt("FailedGameL5", PlayerPrefs.GetInt("FailedGameL5", 0) + 1);
         }
-        else if (num == 6)
+        else if (theLevel == 6)
         {
             PlayerPrefs.SetInt("FailedGameL6", PlayerPrefs.GetInt("FailedGameL6", 0) + 1);
         }

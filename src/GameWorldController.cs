@@ -163,7 +163,6 @@ public class GameWorldController : MonoBehaviour
 
 	private IEnumerator MainMenu()
 	{
-		float thePlayerDistance;
 		// Waits until the player is 2.15 to 2.85 units from the origin before opening the menu.
 		while (0.35f < Mathf.Abs(itsGamePlayerTransform.position.magnitude - 2.5f))
 		{
@@ -176,7 +175,7 @@ public class GameWorldController : MonoBehaviour
 		itsControllInstance = Instantiate(itsMenuController, Vector3.up * 2.5f, Quaternion.identity);
 		while (itsControllInstance)
 		{
-			thePlayerDistance = itsGamePlayerTransform.position.magnitude;
+			float thePlayerDistance = itsGamePlayerTransform.position.magnitude;
 			if (itsHomeRequest)
 			{
 				// Auto drive only runs when the player is more than 3 units out and the
