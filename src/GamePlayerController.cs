@@ -73,9 +73,9 @@ public class GamePlayerController : MonoBehaviour {
                     // Once aligned and grounded, snap the rest of the heading and end auto-drive
                     // after 0.2 s.
                     if (itsAngle < 0.2f && itsTransform.position.y < 0.51f) {
-                        // Asin of the normalized x gives the leftover angle in radians; 57.29578
-                        // converts it to degrees.
-                        itsTransform.Rotate(Vector3.up * Mathf.Asin(itsRelativePoint2.normalized.x) * 57.29578f);
+                        // Asin of the normalized x gives the leftover angle in radians;
+                        // Mathf.Rad2Deg converts it to degrees.
+                        itsTransform.Rotate(Vector3.up * Mathf.Asin(itsRelativePoint2.normalized.x) * Mathf.Rad2Deg);
                         itsSpeedR = 0;
                         // This branch can run on every frame of the 0.2 s wait; only the first
                         // starts StopAutoDrive.

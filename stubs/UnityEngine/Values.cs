@@ -191,6 +191,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Rad2Deg = (float)(180 / Math.PI);
+
         public static float Abs(float f)
         {
             return Math.Abs(f);
